@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+
+namespace TrayCalendar
+{
+    public class SchedulerEventArgs : EventArgs
+    {
+        public DateTime date;
+        public CalendarEvent calEvent;
+        public bool nagger;
+
+        public SchedulerEventArgs(DateTime date, CalendarEvent calEvent, bool nagger)
+        {
+            this.date = date;
+            this.calEvent = calEvent;
+            this.nagger = nagger;
+        }
+    }
+
+    class Shceduler
+    {
+        Thread schedularThread;
+        EventWaitHandle wh = new AutoResetEvent(false);
+        /// <summary>
+        /// Keyed by due time, so the first entry is always the next one due. Keys must be unique.
+        /// </summary>
+        SortedList<DateTime, CalendarEvent> messageQueue = new SortedList<DateTime, CalendarEvent>();
+        private bool stop;
+
+        public Shceduler()
+        {
+            Logger.Log("Shceduler created");
+
+            schedularThread = new Thread(new ThreadStart(ThreadFunc));
+        }
+
+        public void start()
+        {
+            schedularThread.Start();
+            
+            Logger.Log("Schedular started");
+        }
+
+        public void clear()
+        {
+            Logger.Log("Schedular clearing");
+
+            lock (messageQueue)
+            {
+                messageQueue.Clear();
+            }
+            // Wakes the thread so it recomputes its wait against the changed queue.
+            wh.Set();
+
+            Logger.Log("Schedular cleared");
+        }
+
+        public void addEvent(DateTime date, CalendarEvent calEvent)
+        {
+            lock (messageQueue)
+            {
+                try
+                {
+                    DateTime limit;
+
+                    // Each new entry is pushed back 5 seconds per queued entry, and past dates
+                    // start from now. With 2 entries queued, an overdue event gets now + 10 s.
+                    if (date > DateTime.Now)
+                        limit = date + TimeSpan.FromSeconds(messageQueue.Count * 5);
+                    else
+                        limit = DateTime.Now + TimeSpan.FromSeconds(messageQueue.Count * 5);
+
+                    Logger.Log("Schedular addEvent: " + limit.ToString() + " " + calEvent.Name);
+ 
+                    // A duplicate key throws here and is swallowed, so that event is dropped.
+                    messageQueue.Add(limit, calEvent); 
+                }
+                catch (Exception)
+                {
+                }
+            }
+            wh.Set();
+        }
+
+        public void exit()
+        {
+            Logger.Log("Schedular exit");
+
+            lock (messageQueue)
+            {
+                messageQueue.Clear();
+                // Set under the lock and followed by a wake-up, so the loop sees it at its next
+                // check.
+                stop = true;
+            }
+
+            wh.Set();
+        }
+
+        public event SchedularEventHandler SchedularEvent;
+
+        private void ThreadFunc()
+        {
+            while (!stop)
+            {
+                int timeout = 0;
+
+                try
+                {
+                    {
+                        lock (messageQueue)
+                        {
+                            if (messageQueue.Count == 0)
+                            {
+                                // -1 makes WaitOne wait until the next Set.
+                                timeout = -1;
+                            }
+                            else
+                            {
+                                IEnumerator<KeyValuePair<DateTime, CalendarEvent>> e = messageQueue.GetEnumerator();
+                                if (e.MoveNext())
+                                {
+                                    KeyValuePair<DateTime, CalendarEvent> first = (KeyValuePair<DateTime, CalendarEvent>)e.Current;
+
+                                    DateTime date = first.Key;
+
+                                    if (DateTime.Now >= date)
+                                    {
+                                        if (this.SchedularEvent != null)
+                                        {
+                                            CalendarEvent calEvent = e.Current.Value;
+                                            // Handlers run on the scheduler thread while the queue
+                                            // lock is held.
+                                            SchedularEvent(this, new SchedulerEventArgs(date, calEvent, calEvent.Category.AllDayReminder));
+                                        }
+
+                                        messageQueue.Remove(date);
+                                        // Skips the wait so that other entries already due fire
+                                        // one after another.
+                                        continue;
+                                    }
+                                    else
+                                    {
+                                        TimeSpan timespan = date - DateTime.Now;
+                                        timeout = (int)(timespan.TotalMilliseconds);
+
+                                        // The clock may pass the due time between the check and
+                                        // this subtraction.
+                                        timeout = (timeout > 0) ? timeout : 0;
+                                    }
+                                }
+                                else
+                                {
+                                    timeout = -1;
+                                }
+                            }
+                        }
+
+                        try
+                        {
+                            Logger.Log("Schedular going to sleep:" + timeout);
+                            // AutoResetEvent keeps a Set made before this call, so an entry added
+                            // after the queue was read still ends the wait.
+                            wh.WaitOne(timeout);
+                            Logger.Log("Schedular wakeup");
+                        }
+                        catch (ThreadInterruptedException)
+                        {
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+        }
+    }
+}

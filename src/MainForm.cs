@@ -41,6 +41,8 @@ namespace TrayCalendar
         {
             if (disposing && (components != null))
             {
+                // Mono's NotifyIcon does not add itself to the container it is given.
+                notifyIcon.Dispose();
                 components.Dispose();
             }
             base.Dispose(disposing);
@@ -751,6 +753,8 @@ namespace TrayCalendar
             }
             else
             {
+                // Under Mono, Application.Exit raises FormClosing again for every open form.
+                this.FormClosing -= new FormClosingEventHandler(this.MainForm_FormClosing);
                 Application.Exit();
             }
         }
@@ -768,12 +772,17 @@ namespace TrayCalendar
 
         private void MainForm_Load(object sender, EventArgs e)
         {
+            // Under Mono, setting ShowInTaskbar below recreates the window and raises Load again;
+            // the scheduler and nagger are hooked up and started once. It is set before the window
+            // is hidden, as Mono otherwise leaves the old window on screen.
+            this.Load -= new EventHandler(this.MainForm_Load);
+
             // Hidden here and again in Shown, so a minimized start stays off screen and out of the
             // taskbar.
             if (Settings.instance.StartUpMinimized)
             {
-                Visible = false; // Hide form window.
                 ShowInTaskbar = false; // Remove from taskbar.
+                Visible = false; // Hide form window.
             }
 
             // Each scheduler event both shows a popup and is handed to the nagger.

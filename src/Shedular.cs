@@ -19,6 +19,8 @@ namespace TrayCalendar
         }
     }
 
+    public delegate void SchedularEventHandler(object sender, SchedulerEventArgs e);
+
     class Shceduler
     {
         Thread schedularThread;

@@ -533,7 +533,7 @@ namespace Pabo.Calendar
 
         private static void DrawText(Graphics g, string text, Font font, Color color, Rectangle bounds, mcItemAlign align)
         {
-            using (StringFormat format = new StringFormat(StringFormatFlags.NoWrap))
+            using (StringFormat format = new StringFormat())
             using (Brush brush = new SolidBrush(color))
             {
                 format.Alignment = (StringAlignment)((int)align % 3);

@@ -39,6 +39,9 @@ namespace TrayCalendar
                 // Disposed here, so that the tray icon is removed while the display is still open.
                 using (MainForm mainForm = new MainForm())
                 {
+                    // The window is made before Load: under Mono, InvokeRequired is false while the
+                    // window is being made, so reminders due at start would show off the UI thread.
+                    IntPtr handle = mainForm.Handle;
                     Application.Run(mainForm);
                 }
             }

@@ -264,7 +264,7 @@ namespace TrayCalendar
             }
 
             // Add the default category and load from XML
-            DataModel.Instance.categories.Add(new EventCategory(Properties.Resources.DefaultCategoryName, Color.White, false, false, 0, false,0));
+            DataModel.Instance.categories.Add(new EventCategory(Properties.Resources.DefaultCategoryName, Color.Black, false, false, 0, false,0));
             DataModel.Load();
 
             // create the schedular
@@ -352,18 +352,17 @@ namespace TrayCalendar
                         // On the first sync with NotifyEventsOnStartup, events for today are also
                         // announced. After bFisrtLoad is cleared, and always without that setting,
                         // only days after today are scheduled.
-                        if (Settings.instance.NotifyEventsOnStartup)
+                        if (Settings.instance.NotifyEventsOnStartup && bFisrtLoad)
                         {
-                            shouldNotify = bFisrtLoad && evt.Reminder && date.Date >= DateTime.Now.Date;
+                            shouldNotify = date.Date >= DateTime.Now.Date;
                         }
                         else
                         {
-                            shouldNotify = evt.Reminder && date.Date > DateTime.Now.Date;
+                            shouldNotify = date.Date > DateTime.Now.Date;
                         }
                         Logger.Log("syncCalendarModel shouldNotify=" + shouldNotify);
 
-                        // shouldNotify already requires evt.Reminder, so a reminder set only on
-                        // the category shows the clock icon but schedules nothing here.
+                        // A reminder set on the event or on its category schedules it.
                         if (evt.Reminder || evt.Category.Reminder)
                         {
                             if (shouldNotify)

@@ -146,7 +146,9 @@ namespace TrayCalendar
                                     else
                                     {
                                         TimeSpan timespan = date - DateTime.Now;
-                                        timeout = (int)(timespan.TotalMilliseconds);
+                                        // An entry further ahead than int milliseconds reach
+                                        // is waited for in steps.
+                                        timeout = (int)Math.Min(timespan.TotalMilliseconds, int.MaxValue);
 
                                         // The clock may pass the due time between the check and
                                         // this subtraction.

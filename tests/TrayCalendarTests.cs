@@ -48,7 +48,7 @@ namespace TrayCalendar.Tests
         }
 
         /// <summary>Fills in the next EventDetailsForm that opens and presses OK.</summary>
-        private static void AnswerEventDetails(string name, bool reminder)
+        private static void AnswerEventDetails(string name, bool reminder, EventCategory category = null)
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             timer.Interval = 100;
@@ -62,6 +62,10 @@ namespace TrayCalendar.Tests
                         timer.Dispose();
                         details.EventName = name;
                         details.Reminder = reminder;
+                        if (category != null)
+                        {
+                            details.Category = category;
+                        }
                         details.DialogResult = DialogResult.OK;
                         return;
                     }
@@ -90,6 +94,9 @@ namespace TrayCalendar.Tests
             {
                 // a selection of two days makes one event on each
                 CreateEvents(form, "Dentist", false, day, day.AddDays(1));
+                // the default category's names are drawn on white day cells
+                Pabo.Calendar.DateItem item = Field<Pabo.Calendar.MonthCalendar>(form, "monthCalendar").Dates[0];
+                Assert.AreNotEqual(Color.White.ToArgb(), item.TextColor.ToArgb());
             }
 
             DataModel.Instance = new DataModel();
@@ -188,6 +195,56 @@ namespace TrayCalendar.Tests
                 shceduler.exit();
                 nagger.exit();
             }
+        }
+
+        private static int Scheduled(MainForm form)
+        {
+            return Field<SortedList<DateTime, CalendarEvent>>(Field<Shceduler>(form, "shceduler"), "messageQueue").Count;
+        }
+
+        [Test]
+        public void RemindersAddedAfterTheFirstSyncAndCategoryRemindersAreScheduled()
+        {
+            EventCategory birthdays = new EventCategory("Birthdays", Color.Red, true, false, 0, false, 0);
+            DataModel.Instance.categories.Add(birthdays);
+            using (MainForm form = new MainForm())
+            {
+                CreateEvents(form, "Gym", true, DateTime.Today.AddDays(1));
+                Assert.AreEqual(1, Scheduled(form));
+
+                // after the first sync, only days after today are scheduled
+                CreateEvents(form, "Lunch", true, DateTime.Today);
+                Assert.AreEqual(1, Scheduled(form));
+
+                AnswerEventDetails("Mom", false, birthdays);
+                form.editSelectedEvent(DataModel.Instance.calendarEvents[0]);
+                Assert.AreEqual(1, Scheduled(form));
+            }
+        }
+
+        [Test]
+        public void TheSchedulerWaitsForAnEntryMonthsAhead()
+        {
+            // The scheduler's log tells each time its thread goes to sleep.
+            Logger.Log("");
+            MemoryStream log = new MemoryStream();
+            StreamWriter writer = new StreamWriter(log);
+            writer.AutoFlush = true;
+            typeof(Logger).GetField("_logger", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, writer);
+            FieldInfo enabled = typeof(Logger).GetField("_enabled", BindingFlags.NonPublic | BindingFlags.Static);
+            enabled.SetValue(null, true);
+
+            CalendarEvent later = new CalendarEvent();
+            later.Name = "Later";
+            Shceduler shceduler = new Shceduler();
+            shceduler.start();
+            shceduler.addEvent(DateTime.Now.AddDays(60), later);
+            Thread.Sleep(1000);
+            shceduler.exit();
+            enabled.SetValue(null, false);
+
+            string[] sleeps = System.Text.Encoding.UTF8.GetString(log.ToArray()).Split(new string[] { "going to sleep" }, StringSplitOptions.None);
+            Assert.LessOrEqual(sleeps.Length - 1, 3);
         }
 
         [Test]

@@ -340,16 +340,19 @@ namespace Pabo.Calendar
             return buttons;
         }
 
+        /// <summary>A day's date items, in the order they were added.</summary>
+        private List<DateItem> ItemsOn(DateTime day)
+        {
+            return new List<DateItem>(Dates).FindAll(item => item.Date.Date == day);
+        }
+
         /// <summary>The text lines of a day: its date items' texts in order, then its holidays.</summary>
         private List<KeyValuePair<string, Color>> DayLines(DateTime day)
         {
             List<KeyValuePair<string, Color>> lines = new List<KeyValuePair<string, Color>>();
-            foreach (DateItem item in Dates)
+            foreach (DateItem item in ItemsOn(day))
             {
-                if (item.Date.Date == day)
-                {
-                    lines.Add(new KeyValuePair<string, Color>(item.Text, item.TextColor));
-                }
+                lines.Add(new KeyValuePair<string, Color>(item.Text, item.TextColor));
             }
             if (Month.ShowJewishHolidays)
             {
@@ -487,12 +490,10 @@ namespace Pabo.Calendar
             {
                 Fill(g, cell, weekend.BackColor1, weekend.BackColor1);
             }
-            foreach (DateItem item in Dates)
+            List<DateItem> items = ItemsOn(day);
+            foreach (DateItem item in items)
             {
-                if (item.Date.Date == day)
-                {
-                    Fill(g, cell, item.BackColor1, item.BackColor2);
-                }
+                Fill(g, cell, item.BackColor1, item.BackColor2);
             }
             if (colors != null)
             {
@@ -504,9 +505,9 @@ namespace Pabo.Calendar
                 ControlPaint.DrawBorder(g, Rectangle.Inflate(cell, -1, -1), colors.Border, ButtonBorderStyle.Solid);
             }
 
-            foreach (DateItem item in Dates)
+            foreach (DateItem item in items)
             {
-                if (item.Date.Date == day && item.Image != null)
+                if (item.Image != null)
                 {
                     g.DrawImage(item.Image, Place(cell, item.Image.Size, Month.ImageAlign));
                 }
@@ -592,16 +593,8 @@ namespace Pabo.Calendar
             }
 
             SelectedDayItem = -1;
-            int items = 0;
-            foreach (DateItem item in Dates)
-            {
-                if (item.Date.Date == day)
-                {
-                    items++;
-                }
-            }
             Rectangle[] bounds = LineBounds(CellBounds((day - FirstShownDay).Days), DayLines(day).Count);
-            for (int i = 0; i < items; i++)
+            for (int i = 0; i < ItemsOn(day).Count; i++)
             {
                 if (bounds[i].Contains(e.Location))
                 {

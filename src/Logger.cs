@@ -22,24 +22,25 @@ namespace TrayCalendar
 
             try
             {
-                RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\TrayCalendar\Log", false);
-
-                if (key != null)
+                using (RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\TrayCalendar\Log", false))
                 {
-                    int val = (int)key.GetValue("enabled");
-                    _enabled = (val == 1);
-
-                    if (_enabled)
+                    if (key != null)
                     {
-                        // The process id in the name keeps two running copies from opening the
-                        // same file.
-                        string fileName = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) +
-                            "\\TrayCalendar\\" + DateTime.Now.ToString("yyyy.MM.dd") + "-" + System.Diagnostics.Process.GetCurrentProcess().Id + ".log";
+                        int val = (int)key.GetValue("enabled");
+                        _enabled = (val == 1);
 
-                        _logger = new StreamWriter(fileName);
-                        // Each line reaches the file at once, so nothing is lost if the process
-                        // ends abruptly.
-                        _logger.AutoFlush = true;
+                        if (_enabled)
+                        {
+                            // The process id in the name keeps two running copies from opening the
+                            // same file.
+                            string fileName = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) +
+                                "\\TrayCalendar\\" + DateTime.Now.ToString("yyyy.MM.dd") + "-" + System.Diagnostics.Process.GetCurrentProcess().Id + ".log";
+
+                            _logger = new StreamWriter(fileName);
+                            // Each line reaches the file at once, so nothing is lost if the process
+                            // ends abruptly.
+                            _logger.AutoFlush = true;
+                        }
                     }
                 }
             }

@@ -415,7 +415,7 @@ namespace TrayCalendar
                                 advncEvt.Name = evt.Name + "\n\n(" + date.ToLongDateString() + ")";
                                 advncEvt.EndDate = evt.EndDate.Date;
                                 advncEvt.Category = evt.Category;
-                                advncEvt.XmlCategory = advncEvt.XmlCategory;
+                                advncEvt.XmlCategory = evt.XmlCategory;
                                 
                                 shceduler.addEvent(aRemindDate, advncEvt);
                             }
@@ -900,8 +900,8 @@ namespace TrayCalendar
 
         /// <summary>
         /// Looks for the first feed item whose Title matches and treats its Description as a
-        /// version string. Any feed error returns false, and a Description that is not a valid
-        /// version makes the Version constructor throw. Returns true once the newer-version prompt
+        /// version string. Any feed error returns false, and an item whose Description is not a
+        /// valid version is skipped. Returns true once the newer-version prompt
         /// has been shown, whatever the answer.
         /// </summary>
         public static bool CheckVersionUpdate()
@@ -917,7 +917,11 @@ namespace TrayCalendar
                 if (item.Title == Properties.Resources.Title)
                 {
                     string newVersonString = item.Description;
-                    Version newVersion = new Version(newVersonString);
+                    Version newVersion;
+                    if (!Version.TryParse(newVersonString, out newVersion))
+                    {
+                        continue;
+                    }
                     Version curVersion = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
 
                     if (newVersion.CompareTo(curVersion) > 0)

@@ -74,9 +74,12 @@ namespace TrayCalendar
                     else
                         limit = DateTime.Now + TimeSpan.FromSeconds(messageQueue.Count * 5);
 
+                    // A due time already taken moves on by 5 seconds, so no event is dropped.
+                    while (messageQueue.ContainsKey(limit))
+                        limit += TimeSpan.FromSeconds(5);
+
                     Logger.Log("Schedular addEvent: " + limit.ToString() + " " + calEvent.Name);
  
-                    // A duplicate key throws here and is swallowed, so that event is dropped.
                     messageQueue.Add(limit, calEvent); 
                 }
                 catch (Exception)
@@ -130,6 +133,9 @@ namespace TrayCalendar
 
                                     if (DateTime.Now >= date)
                                     {
+                                        // Removed before the handlers run, so an entry whose
+                                        // handler throws does not fire again.
+                                        messageQueue.Remove(date);
                                         if (this.SchedularEvent != null)
                                         {
                                             CalendarEvent calEvent = e.Current.Value;
@@ -138,7 +144,6 @@ namespace TrayCalendar
                                             SchedularEvent(this, new SchedulerEventArgs(date, calEvent, calEvent.Category.AllDayReminder));
                                         }
 
-                                        messageQueue.Remove(date);
                                         // Skips the wait so that other entries already due fire
                                         // one after another.
                                         continue;

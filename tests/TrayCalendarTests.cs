@@ -170,7 +170,9 @@ namespace TrayCalendar.Tests
             Nagger nagger = new Nagger();
             shceduler.SchedularEvent += new SchedularEventHandler(nagger.SchedularEvent);
             ManualResetEvent raised = new ManualResetEvent(false);
-            shceduler.SchedularEvent += delegate(object sender, SchedulerEventArgs e) { raised.Set(); };
+            int raises = 0;
+            // a failing subscriber must not make the entry fire again
+            shceduler.SchedularEvent += delegate(object sender, SchedulerEventArgs e) { Interlocked.Increment(ref raises); raised.Set(); throw new InvalidOperationException(); };
             int nags = 0;
             nagger.NagerEvent += delegate(object sender, SchedulerEventArgs e) { Interlocked.Increment(ref nags); };
             shceduler.start();
@@ -184,6 +186,7 @@ namespace TrayCalendar.Tests
                     Thread.Sleep(100);
                 }
                 Assert.GreaterOrEqual(nags, 2);
+                Assert.AreEqual(1, raises);
 
                 nagger.clear();
                 int cleared = nags;
@@ -247,11 +250,37 @@ namespace TrayCalendar.Tests
             Assert.LessOrEqual(sleeps.Length - 1, 3);
         }
 
+        /// <summary>Points Properties.Resources.URL at the test's data folder.</summary>
+        private class FeedInDataFolder : System.Resources.ResourceManager
+        {
+            public FeedInDataFolder() : base("TrayCalendar.Properties.Resources", typeof(MainForm).Assembly)
+            {
+            }
+
+            public override string GetString(string name, System.Globalization.CultureInfo culture)
+            {
+                return name == "URL" ? new Uri(DataFolder).AbsoluteUri : base.GetString(name, culture);
+            }
+        }
+
         [Test]
-        public void TheUpdateCheckReturnsFalseOnAFeedError()
+        public void TheUpdateCheckReturnsFalseOnAFeedErrorOrABadVersion()
         {
             // Properties.Resources.URL points at this machine, where nothing serves the feed.
             Assert.IsFalse(MainForm.CheckVersionUpdate());
+
+            File.WriteAllText(DataFolder + "/update.xml", "<rss><channel><item><title>" + Properties.Resources.Title +
+                "</title><description>not a version</description></item></channel></rss>");
+            FieldInfo resources = typeof(Properties.Resources).GetField("resourceMan", BindingFlags.NonPublic | BindingFlags.Static);
+            resources.SetValue(null, new FeedInDataFolder());
+            try
+            {
+                Assert.IsFalse(MainForm.CheckVersionUpdate());
+            }
+            finally
+            {
+                resources.SetValue(null, null);
+            }
         }
 
         [Test]

@@ -138,7 +138,7 @@ namespace TrayCalendar
                                         messageQueue.Remove(date);
                                         if (this.SchedularEvent != null)
                                         {
-                                            CalendarEvent calEvent = e.Current.Value;
+                                            CalendarEvent calEvent = first.Value;
                                             // Handlers run on the scheduler thread while the queue
                                             // lock is held.
                                             SchedularEvent(this, new SchedulerEventArgs(date, calEvent, calEvent.Category.AllDayReminder));

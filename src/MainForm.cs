@@ -12,7 +12,7 @@ namespace TrayCalendar
         /// <summary>
         /// Used with BeginInvoke to re-post the handlers below onto the UI thread.
         /// </summary>
-        delegate void SchedularEventInvoker(object sender, SchedulerEventArgs e);
+        delegate void SchedulerEventInvoker(object sender, SchedulerEventArgs e);
         delegate void syncCalendarModelInvoker() ;
 
         private System.ComponentModel.IContainer components;
@@ -31,7 +31,7 @@ namespace TrayCalendar
         private ToolStripButton aboutToolStripButton;
         private ToolStripSeparator toolStripSeparator1;
 
-        private Shceduler shceduler;
+        private Scheduler scheduler;
         private Nagger nagger;
         private bool stop;
 
@@ -267,8 +267,8 @@ namespace TrayCalendar
             DataModel.Instance.categories.Add(new EventCategory(Properties.Resources.DefaultCategoryName, Color.Black, false, false, 0, false,0));
             DataModel.Load();
 
-            // create the schedular
-            shceduler = new Shceduler();
+            // create the scheduler
+            scheduler = new Scheduler();
             nagger = new Nagger();
 
             // syncs calender data to calender model
@@ -321,7 +321,7 @@ namespace TrayCalendar
             else
             {
                 // clear calender model
-                shceduler.clear();
+                scheduler.clear();
                 // The scheduler and all date items are rebuilt from scratch on every sync, so they
                 // only ever reflect the current data.
                 monthCalendar.Dates.Clear();
@@ -371,11 +371,11 @@ namespace TrayCalendar
                                 // has already passed.
                                 if (date.Date == DateTime.Now.Date)
                                 {
-                                    shceduler.addEvent(DateTime.Now,evt);
+                                    scheduler.addEvent(DateTime.Now,evt);
                                 }
                                 else
                                 {
-                                    shceduler.addEvent(date.Date, evt);
+                                    scheduler.addEvent(date.Date, evt);
                                 }
                             }
                         }
@@ -417,7 +417,7 @@ namespace TrayCalendar
                                 advncEvt.Category = evt.Category;
                                 advncEvt.XmlCategory = evt.XmlCategory;
                                 
-                                shceduler.addEvent(aRemindDate, advncEvt);
+                                scheduler.addEvent(aRemindDate, advncEvt);
                             }
                         }
 
@@ -446,13 +446,13 @@ namespace TrayCalendar
             }
         }
 
-        private void shceduler_SchedularEvent(object sender, SchedulerEventArgs e)
+        private void scheduler_SchedulerEvent(object sender, SchedulerEventArgs e)
         {
             // Scheduler events may arrive off the UI thread and are re-posted to it before
             // touching the notifier.
             if (this.InvokeRequired)
             {
-                BeginInvoke(new SchedularEventInvoker(shceduler_SchedularEvent), sender, e);
+                BeginInvoke(new SchedulerEventInvoker(scheduler_SchedulerEvent), sender, e);
             }
             else
             {
@@ -469,11 +469,11 @@ namespace TrayCalendar
             }
         }
 
-        private void nagger_SchedularEvent(object sender, SchedulerEventArgs e)
+        private void nagger_NaggerEvent(object sender, SchedulerEventArgs e)
         {
             if (this.InvokeRequired)
             {
-                BeginInvoke(new SchedularEventInvoker(nagger_SchedularEvent), sender, e);
+                BeginInvoke(new SchedulerEventInvoker(nagger_NaggerEvent), sender, e);
             }
             else
             {
@@ -719,7 +719,7 @@ namespace TrayCalendar
 
         private void exitToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            shceduler.exit();
+            scheduler.exit();
             nagger.exit();
             // Must be set before Close so FormClosing does not cancel the close.
             stop = true;
@@ -785,14 +785,14 @@ namespace TrayCalendar
             }
 
             // Each scheduler event both shows a popup and is handed to the nagger.
-            shceduler.SchedularEvent += new SchedularEventHandler(shceduler_SchedularEvent);
-            shceduler.SchedularEvent += new SchedularEventHandler(nagger.SchedularEvent);
+            scheduler.SchedulerEvent += new SchedulerEventHandler(scheduler_SchedulerEvent);
+            scheduler.SchedulerEvent += new SchedulerEventHandler(nagger.SchedulerEvent);
 
-            nagger.NagerEvent += new NaggerEventHandler(nagger_SchedularEvent);
+            nagger.NaggerEvent += new NaggerEventHandler(nagger_NaggerEvent);
 
             Notifier.NotificationClosed += new NotificationClosedEventHandler(Notifier_NotificationClosed);
 
-            shceduler.start();
+            scheduler.start();
             nagger.start();
         }
 

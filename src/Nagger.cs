@@ -8,7 +8,7 @@ namespace TrayCalendar
 
     /// <summary>
     /// Repeats the scheduler's reminders whose nagger flag is set (the category's AllDayReminder):
-    /// each is raised again as NagerEvent every AllDayReminderInterval minutes of its category for
+    /// each is raised again as NaggerEvent every AllDayReminderInterval minutes of its category for
     /// the rest of the day it came on, until clear() or exit().
     /// </summary>
     class Nagger
@@ -32,7 +32,7 @@ namespace TrayCalendar
             naggerThread = new Thread(new ThreadStart(ThreadFunc));
         }
 
-        public event NaggerEventHandler NagerEvent;
+        public event NaggerEventHandler NaggerEvent;
 
         public void start()
         {
@@ -65,9 +65,9 @@ namespace TrayCalendar
         }
 
         /// <summary>
-        /// Handler for Shceduler.SchedularEvent.
+        /// Handler for Scheduler.SchedulerEvent.
         /// </summary>
-        public void SchedularEvent(object sender, SchedulerEventArgs e)
+        public void SchedulerEvent(object sender, SchedulerEventArgs e)
         {
             if (e.nagger)
             {
@@ -99,14 +99,14 @@ namespace TrayCalendar
                         {
                             try
                             {
-                                if (NagerEvent != null)
+                                if (NaggerEvent != null)
                                 {
-                                    NagerEvent(this, nag.args);
+                                    NaggerEvent(this, nag.args);
                                 }
                             }
                             catch (Exception)
                             {
-                                // as in Shceduler, a failing handler does not end the thread
+                                // as in Scheduler, a failing handler does not end the thread
                             }
                             nag.due = now.AddMinutes(nag.args.calEvent.Category.AllDayReminderInterval);
                         }

@@ -166,20 +166,20 @@ namespace TrayCalendar.Tests
             call.StartDate = call.EndDate = DateTime.Today;
             call.Category = category;
 
-            Shceduler shceduler = new Shceduler();
+            Scheduler scheduler = new Scheduler();
             Nagger nagger = new Nagger();
-            shceduler.SchedularEvent += new SchedularEventHandler(nagger.SchedularEvent);
+            scheduler.SchedulerEvent += new SchedulerEventHandler(nagger.SchedulerEvent);
             ManualResetEvent raised = new ManualResetEvent(false);
             int raises = 0;
             // a failing subscriber must not make the entry fire again
-            shceduler.SchedularEvent += delegate(object sender, SchedulerEventArgs e) { Interlocked.Increment(ref raises); raised.Set(); throw new InvalidOperationException(); };
+            scheduler.SchedulerEvent += delegate(object sender, SchedulerEventArgs e) { Interlocked.Increment(ref raises); raised.Set(); throw new InvalidOperationException(); };
             int nags = 0;
-            nagger.NagerEvent += delegate(object sender, SchedulerEventArgs e) { Interlocked.Increment(ref nags); };
-            shceduler.start();
+            nagger.NaggerEvent += delegate(object sender, SchedulerEventArgs e) { Interlocked.Increment(ref nags); };
+            scheduler.start();
             nagger.start();
             try
             {
-                shceduler.addEvent(DateTime.Now, call);
+                scheduler.addEvent(DateTime.Now, call);
                 Assert.IsTrue(raised.WaitOne(5000));
                 for (int i = 0; i < 50 && nags < 2; i++)
                 {
@@ -195,14 +195,14 @@ namespace TrayCalendar.Tests
             }
             finally
             {
-                shceduler.exit();
+                scheduler.exit();
                 nagger.exit();
             }
         }
 
         private static int Scheduled(MainForm form)
         {
-            return Field<SortedList<DateTime, CalendarEvent>>(Field<Shceduler>(form, "shceduler"), "messageQueue").Count;
+            return Field<SortedList<DateTime, CalendarEvent>>(Field<Scheduler>(form, "scheduler"), "messageQueue").Count;
         }
 
         [Test]
@@ -239,11 +239,11 @@ namespace TrayCalendar.Tests
 
             CalendarEvent later = new CalendarEvent();
             later.Name = "Later";
-            Shceduler shceduler = new Shceduler();
-            shceduler.start();
-            shceduler.addEvent(DateTime.Now.AddDays(60), later);
+            Scheduler scheduler = new Scheduler();
+            scheduler.start();
+            scheduler.addEvent(DateTime.Now.AddDays(60), later);
             Thread.Sleep(1000);
-            shceduler.exit();
+            scheduler.exit();
             enabled.SetValue(null, false);
 
             string[] sleeps = System.Text.Encoding.UTF8.GetString(log.ToArray()).Split(new string[] { "going to sleep" }, StringSplitOptions.None);

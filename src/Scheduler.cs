@@ -19,11 +19,11 @@ namespace TrayCalendar
         }
     }
 
-    public delegate void SchedularEventHandler(object sender, SchedulerEventArgs e);
+    public delegate void SchedulerEventHandler(object sender, SchedulerEventArgs e);
 
-    class Shceduler
+    class Scheduler
     {
-        Thread schedularThread;
+        Thread schedulerThread;
         EventWaitHandle wh = new AutoResetEvent(false);
         /// <summary>
         /// Keyed by due time, so the first entry is always the next one due. Keys must be unique.
@@ -31,16 +31,16 @@ namespace TrayCalendar
         SortedList<DateTime, CalendarEvent> messageQueue = new SortedList<DateTime, CalendarEvent>();
         private bool stop;
 
-        public Shceduler()
+        public Scheduler()
         {
             Logger.Log("Shceduler created");
 
-            schedularThread = new Thread(new ThreadStart(ThreadFunc));
+            schedulerThread = new Thread(new ThreadStart(ThreadFunc));
         }
 
         public void start()
         {
-            schedularThread.Start();
+            schedulerThread.Start();
             
             Logger.Log("Schedular started");
         }
@@ -104,7 +104,7 @@ namespace TrayCalendar
             wh.Set();
         }
 
-        public event SchedularEventHandler SchedularEvent;
+        public event SchedulerEventHandler SchedulerEvent;
 
         private void ThreadFunc()
         {
@@ -136,12 +136,12 @@ namespace TrayCalendar
                                         // Removed before the handlers run, so an entry whose
                                         // handler throws does not fire again.
                                         messageQueue.Remove(date);
-                                        if (this.SchedularEvent != null)
+                                        if (this.SchedulerEvent != null)
                                         {
                                             CalendarEvent calEvent = first.Value;
                                             // Handlers run on the scheduler thread while the queue
                                             // lock is held.
-                                            SchedularEvent(this, new SchedulerEventArgs(date, calEvent, calEvent.Category.AllDayReminder));
+                                            SchedulerEvent(this, new SchedulerEventArgs(date, calEvent, calEvent.Category.AllDayReminder));
                                         }
 
                                         // Skips the wait so that other entries already due fire

@@ -29,7 +29,7 @@ namespace TrayCalendar
         private void InitializeComponent()
         {
             this.autoStartCheckBox = new System.Windows.Forms.CheckBox();
-            this.minizedStartupCheckBox = new System.Windows.Forms.CheckBox();
+            this.minimizedStartupCheckBox = new System.Windows.Forms.CheckBox();
             this.notifyCheckBox = new System.Windows.Forms.CheckBox();
             this.checkForUpdateCheckBox = new System.Windows.Forms.CheckBox();
             this.checkForUpdateButton = new System.Windows.Forms.Button();
@@ -46,16 +46,16 @@ namespace TrayCalendar
             this.autoStartCheckBox.UseVisualStyleBackColor = true;
             this.autoStartCheckBox.CheckedChanged += new System.EventHandler(this.autoStartCheckBox_CheckedChanged);
             // 
-            // minizedStartupCheckBox
+            // minimizedStartupCheckBox
             // 
-            this.minizedStartupCheckBox.AutoSize = true;
-            this.minizedStartupCheckBox.Location = new System.Drawing.Point(4, 28);
-            this.minizedStartupCheckBox.Name = "minizedStartupCheckBox";
-            this.minizedStartupCheckBox.Size = new System.Drawing.Size(108, 17);
-            this.minizedStartupCheckBox.TabIndex = 1;
-            this.minizedStartupCheckBox.Text = "Startup minimized";
-            this.minizedStartupCheckBox.UseVisualStyleBackColor = true;
-            this.minizedStartupCheckBox.CheckedChanged += new System.EventHandler(this.minizedStartupCheckBox_CheckedChanged);
+            this.minimizedStartupCheckBox.AutoSize = true;
+            this.minimizedStartupCheckBox.Location = new System.Drawing.Point(4, 28);
+            this.minimizedStartupCheckBox.Name = "minimizedStartupCheckBox";
+            this.minimizedStartupCheckBox.Size = new System.Drawing.Size(108, 17);
+            this.minimizedStartupCheckBox.TabIndex = 1;
+            this.minimizedStartupCheckBox.Text = "Startup minimized";
+            this.minimizedStartupCheckBox.UseVisualStyleBackColor = true;
+            this.minimizedStartupCheckBox.CheckedChanged += new System.EventHandler(this.minimizedStartupCheckBox_CheckedChanged);
             // 
             // notifyCheckBox
             // 
@@ -96,7 +96,7 @@ namespace TrayCalendar
             this.Controls.Add(this.checkForUpdateButton);
             this.Controls.Add(this.checkForUpdateCheckBox);
             this.Controls.Add(this.notifyCheckBox);
-            this.Controls.Add(this.minizedStartupCheckBox);
+            this.Controls.Add(this.minimizedStartupCheckBox);
             this.Controls.Add(this.autoStartCheckBox);
             this.Name = "EnvironmentStartupSettingPanel";
             this.Size = new System.Drawing.Size(373, 327);
@@ -108,7 +108,7 @@ namespace TrayCalendar
         #endregion
 
         private System.Windows.Forms.CheckBox autoStartCheckBox;
-        private System.Windows.Forms.CheckBox minizedStartupCheckBox;
+        private System.Windows.Forms.CheckBox minimizedStartupCheckBox;
         private System.Windows.Forms.CheckBox notifyCheckBox;
         private System.Windows.Forms.CheckBox checkForUpdateCheckBox;
         private System.Windows.Forms.Button checkForUpdateButton;

@@ -18,7 +18,7 @@ namespace TrayCalendar
         private void init()
         {
             autoStartCheckBox.Checked = Settings.instance.StartUpWithWindows;
-            minizedStartupCheckBox.Checked = Settings.instance.StartUpMinimized;
+            minimizedStartupCheckBox.Checked = Settings.instance.StartUpMinimized;
             notifyCheckBox.Checked = Settings.instance.NotifyEventsOnStartup;
             checkForUpdateCheckBox.Checked = Settings.instance.CheckForNewVersion;
         }
@@ -29,9 +29,9 @@ namespace TrayCalendar
             Settings.instance.StartUpWithWindows = autoStartCheckBox.Checked;
         }
 
-        private void minizedStartupCheckBox_CheckedChanged(object sender, EventArgs e)
+        private void minimizedStartupCheckBox_CheckedChanged(object sender, EventArgs e)
         {
-            Settings.instance.StartUpMinimized = minizedStartupCheckBox.Checked;
+            Settings.instance.StartUpMinimized = minimizedStartupCheckBox.Checked;
         }
 
         private void notifyCheckBox_CheckedChanged(object sender, EventArgs e)

@@ -35,7 +35,7 @@ namespace TrayCalendar
         private Nagger nagger;
         private bool stop;
 
-        bool bFisrtLoad = true;
+        bool bFirstLoad = true;
 
         protected override void Dispose(bool disposing)
         {
@@ -142,7 +142,7 @@ namespace TrayCalendar
             this.notifyIcon.ContextMenuStrip = this.trayContextMenu;
             resources.ApplyResources(this.notifyIcon, "notifyIcon");
             this.notifyIcon.BalloonTipClicked += new EventHandler(this.notifyIcon_BalloonTipClicked);
-            this.notifyIcon.MouseDoubleClick += new MouseEventHandler(this.notifyIcon1_MouseDoubleClick);
+            this.notifyIcon.MouseDoubleClick += new MouseEventHandler(this.notifyIcon_MouseDoubleClick);
             // 
             // trayContextMenu
             // 
@@ -350,9 +350,9 @@ namespace TrayCalendar
                         // check if the item isn't scheduled for reminder. we will notify about it at the first time
                         shouldNotify = false;
                         // On the first sync with NotifyEventsOnStartup, events for today are also
-                        // announced. After bFisrtLoad is cleared, and always without that setting,
+                        // announced. After bFirstLoad is cleared, and always without that setting,
                         // only days after today are scheduled.
-                        if (Settings.instance.NotifyEventsOnStartup && bFisrtLoad)
+                        if (Settings.instance.NotifyEventsOnStartup && bFirstLoad)
                         {
                             shouldNotify = date.Date >= DateTime.Now.Date;
                         }
@@ -394,7 +394,7 @@ namespace TrayCalendar
                             // today.
                             if (aRemindDate < DateTime.Now)
                             {
-                                if (Settings.instance.NotifyEventsOnStartup && bFisrtLoad)
+                                if (Settings.instance.NotifyEventsOnStartup && bFirstLoad)
                                 {
                                     aRemindDate = DateTime.Now;
                                 }
@@ -441,7 +441,7 @@ namespace TrayCalendar
                 }
                 // Cleared after the first full sync, so later syncs caused by edits or settings do
                 // not announce today's events again.
-                bFisrtLoad = false;
+                bFirstLoad = false;
                 Logger.Log("syncCalendarModel exit");
             }
         }
@@ -460,7 +460,7 @@ namespace TrayCalendar
                 // the scheduler that raised it.
                 try
                 {
-                    Notifier.Show( e.calEvent.Name, "", Properties.Resources.TrayCalander_32x32);
+                    Notifier.Show( e.calEvent.Name, "", Properties.Resources.TrayCalendar_32x32);
                     Logger.Log("Notifier (shceduler): " + e.calEvent.Name);
                 }
                 catch (Exception)
@@ -479,7 +479,7 @@ namespace TrayCalendar
             {
                 try
                 {
-                    Notifier.Show( e.calEvent.Name, Properties.Resources.StopTrayNotification, Properties.Resources.TrayCalander_32x32);
+                    Notifier.Show( e.calEvent.Name, Properties.Resources.StopTrayNotification, Properties.Resources.TrayCalendar_32x32);
                     Logger.Log("Notifier (nagger): " + e.calEvent.Name);
                 }
                 catch (Exception)
@@ -703,7 +703,7 @@ namespace TrayCalendar
             }
         }
 
-        private void notifyIcon1_MouseDoubleClick(object sender, MouseEventArgs e)
+        private void notifyIcon_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             this.ShowInTaskbar = true;
             this.Show();

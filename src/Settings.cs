@@ -10,7 +10,7 @@ namespace TrayCalendar
     [XmlRoot("Settings", Namespace = "TrayCalendar", IsNullable = false)]
     public class Settings
     {
-        private bool _weekend_friday_saterday = false;
+        private bool _weekend_friday_saturday = false;
         private bool _showJewishHolidays = false;
         private bool _showJewishRoshHodesh = false;
         private AutomaticPurgeUnits _autopurgeUnits = AutomaticPurgeUnits.Years;
@@ -126,16 +126,16 @@ namespace TrayCalendar
                 // Each weekend setter writes both fields, so the two weekend properties are always
                 // opposite, and whichever is assigned last decides.
                 _weekend_saturday_sunday = value;
-                _weekend_friday_saterday = !value;
+                _weekend_friday_saturday = !value;
             }
         }
 
         public bool WeekendFridaySaturday
         {
-            get { return _weekend_friday_saterday; }
+            get { return _weekend_friday_saturday; }
             set
             {
-                _weekend_friday_saterday = value;
+                _weekend_friday_saturday = value;
                 _weekend_saturday_sunday = !value;
             }
         }

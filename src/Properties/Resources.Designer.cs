@@ -80,9 +80,9 @@ namespace TrayCalendar.Properties
             get { return (Bitmap)ResourceManager.GetObject("clock_16x16", Culture); }
         }
 
-        internal static Bitmap TrayCalander_32x32
+        internal static Bitmap TrayCalendar_32x32
         {
-            get { return (Bitmap)ResourceManager.GetObject("TrayCalander_32x32", Culture); }
+            get { return (Bitmap)ResourceManager.GetObject("TrayCalendar_32x32", Culture); }
         }
     }
 }

@@ -644,11 +644,9 @@ namespace TrayCalendar
             CalendarEvent[] events = new CalendarEvent[0];
 
             int j = 0;
-            DateTime calDate;
             foreach (CalendarEvent evt in DataModel.Instance.calendarEvents)
             {
-                calDate = evt.StartDate;
-                if (calDate.CompareTo(date) == 0)
+                if (evt.StartDate.CompareTo(date) == 0)
                 {
                     Array.Resize(ref events, j + 1);
                     events[j] = evt;
@@ -688,8 +686,6 @@ namespace TrayCalendar
             if (result == DialogResult.OK)
             {
                 selectedEvent.Name = eventDetailsForm.EventName;
-                selectedEvent.StartDate = selectedEvent.StartDate;
-                selectedEvent.EndDate = selectedEvent.EndDate;
                 selectedEvent.Category = eventDetailsForm.Category;
                 selectedEvent.Reminder = eventDetailsForm.Reminder;
 
@@ -871,11 +867,9 @@ namespace TrayCalendar
                 // Matches are collected first and removed afterwards, so the collection is not
                 // changed while it is being enumerated.
                 List<CalendarEvent> removedEvents = new List<CalendarEvent>();
-                DateTime calDate;
                 foreach (CalendarEvent evt in DataModel.Instance.calendarEvents)
                 {
-                    calDate = evt.StartDate;
-                    if (calDate < now)
+                    if (evt.StartDate < now)
                     {
                         removedEvents.Add(evt);
                     }
@@ -916,9 +910,8 @@ namespace TrayCalendar
             {
                 if (item.Title == Properties.Resources.Title)
                 {
-                    string newVersonString = item.Description;
                     Version newVersion;
-                    if (!Version.TryParse(newVersonString, out newVersion))
+                    if (!Version.TryParse(item.Description, out newVersion))
                     {
                         continue;
                     }

@@ -127,7 +127,7 @@ namespace TrayCalendar
                                 IEnumerator<KeyValuePair<DateTime, CalendarEvent>> e = messageQueue.GetEnumerator();
                                 if (e.MoveNext())
                                 {
-                                    KeyValuePair<DateTime, CalendarEvent> first = (KeyValuePair<DateTime, CalendarEvent>)e.Current;
+                                    KeyValuePair<DateTime, CalendarEvent> first = e.Current;
 
                                     DateTime date = first.Key;
 
